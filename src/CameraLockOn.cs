@@ -34,6 +34,7 @@ public class CameraLockOn : MonoBehaviour
     void Start()
     {
         cam = GetComponent<FreeLookCam>();
+        player = FindObjectOfType<Player>();
     }
 
     IEnumerator FindTargetsWithDelay(float delay)

@@ -64,6 +64,7 @@ public class Player : Humanoid
     }
     public override void Gethealth()
     {
+        healthBar = FindObjectOfType<UIManager>().Healthbar;
         healthBar.maxValue = maxhealth;
         base.Gethealth();
     }
@@ -168,7 +169,9 @@ public class Player : Humanoid
     }
     void LunchArrow()
     {
-        // method for statntiate arrow , right now is in event .
+        // Launches a copy of the arrow prefab from the drawn arrow toward the aim point .
+        Rigidbody arrow = Instantiate(ArrowPrefab, ShowArrow.transform.position, ShowArrow.transform.rotation);
+        arrow.AddForce((AimPoint.position - ShowArrow.transform.position).normalized * ArrowForce);
     }
 
     /// <summary>
