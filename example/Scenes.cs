@@ -11,7 +11,7 @@ using Velnotia.MoreAppsPage;
 
 public static class Scenes
 {
-    static Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
+    static Dictionary<string, List<GameObject>> named = new Dictionary<string, List<GameObject>>();
 
     public static void Register()
     {
@@ -20,10 +20,20 @@ public static class Scenes
         SceneManager.Register("Game Play", GamePlayScene);
     }
 
-    // Host side: the object of that name that the last built scene holds.
+    // Host side: the object of that name that the last built scene holds; where levels share a
+    // name, the one that is shown, or else the one whose parent is.
     public static GameObject Find(string name)
     {
-        return named[name];
+        GameObject found = named[name][0];
+        foreach (GameObject go in named[name])
+        {
+            Transform p = go.transform.parent;
+            if (go.activeInHierarchy || (!found.activeInHierarchy && p != null && p.gameObject.activeInHierarchy))
+            {
+                found = go;
+            }
+        }
+        return found;
     }
 
     static GameObject Obj(string name, Transform parent = null, bool active = true, float x = 0, float z = 0)
@@ -32,7 +42,11 @@ public static class Scenes
         go.transform.SetParent(parent);
         go.transform.localPosition = new Vector3(x, 0, z);
         go.SetActive(active);
-        named[name] = go;
+        if (!named.ContainsKey(name))
+        {
+            named[name] = new List<GameObject>();
+        }
+        named[name].Add(go);
         return go;
     }
 
@@ -205,7 +219,7 @@ public static class Scenes
         gm.ActionBtn = Btn("ActionBtn", gm.ActionFun, canvas, false);
         gm.ActionFinalBtn = Btn("ActionFinalBtn", gm.ActionFinalFun, canvas, false);
         gm.ActionFinalBtn2 = Btn("ActionFinalBtn2", gm.ActionFinalFun, canvas, false);
-        gm.EquipBtn = Btn("EquipBtn", gm.WeaponEquip, canvas, false);
+        gm.EquipBtn = Btn("EquipBtn", gm.WeaponEquip, canvas);
         gm.AttackBtn = Btn("AttackBtn", gm.Attack, canvas, false);
         gm.Baloon1 = Obj("Baloon1", canvas, false);
         gm.Baloon2 = Obj("Baloon2", canvas, false);
@@ -295,9 +309,9 @@ public static class Scenes
             {
                 Agent(Target("Deer", "Animal", root, -10), 1).gameObject.AddComponent<AnimalAI2>();
                 GameObject wolf = Target("Wolf", "Animal", root, -20);
-                Agent(wolf, 1);
+                Agent(wolf, 1).stoppingDistance = 1.2f;
                 AnimalAI2 ai = wolf.AddComponent<AnimalAI2>();
-                ai.AttackPoint = Obj("AttackPoint", wolf.transform, true, 0, 1);
+                ai.AttackPoint = Obj("AttackPoint", wolf.transform, true, 0, 1.5f);
                 BoxCollider bite = ai.AttackPoint.AddComponent<BoxCollider>();
                 bite.isTrigger = true;
                 ai.AttackPoint.AddComponent<EnemyAttack>();
@@ -336,7 +350,7 @@ public static class Scenes
             GameObject leader = Target("Leader", "Enemy", enemies, 15, false);
             leader.AddComponent<CapsuleCollider>();
             Agent(leader, 2).stoppingDistance = 1.5f;
-            GameObject sword = Obj("Sword", leader.transform, true, 0, 1);
+            GameObject sword = Obj("Sword", leader.transform, true, 0, 1.5f);
             BoxCollider edge = sword.AddComponent<BoxCollider>();
             edge.isTrigger = true;
             sword.AddComponent<EnemyAttack>();

@@ -68,6 +68,10 @@ namespace UnityEngine.AI
                 {
                     transform.position += step.magnitude > toGo.magnitude ? toGo : step;
                 }
+                if (updateRotation)
+                {
+                    transform.rotation = Quaternion.LookRotation(new Vector3(toGo.x, 0, toGo.z));
+                }
                 return;
             }
             m_Braking += dt;

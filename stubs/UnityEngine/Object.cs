@@ -119,6 +119,17 @@ namespace UnityEngine
         {
             get { return (Transform)m_Components[0]; }
         }
+        public static GameObject Find(string name)
+        {
+            foreach (GameObject go in EngineLoop.Objects())
+            {
+                if (go.name == name && go.activeInHierarchy)
+                {
+                    return go;
+                }
+            }
+            return null;
+        }
         public GameObject gameObject
         {
             get { return this; }

@@ -26,7 +26,7 @@ namespace UnityEngine
         {
             Box(out Vector3 a0, out Vector3 a1);
             other.Box(out Vector3 b0, out Vector3 b1);
-            return a0.x <= b1.x && b0.x <= a1.x && a0.y <= b1.y && b0.y <= a1.y && a0.z <= b1.z && b0.z <= a1.z;
+            return a0.x < b1.x && b0.x < a1.x && a0.y < b1.y && b0.y < a1.y && a0.z < b1.z && b0.z < a1.z;
         }
         internal bool Live()
         {
