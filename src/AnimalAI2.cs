@@ -27,8 +27,11 @@ public class AnimalAI2 : MonoBehaviour
         }
         else if (!agent.hasPath)
         {
+            // Wanders over the ground around home.
+            Vector3 wander = Random.insideUnitSphere * wanderRadius;
+            wander.y = 0;
             NavMeshHit hit;
-            if (NavMesh.SamplePosition(home + Random.insideUnitSphere * wanderRadius, out hit, wanderRadius, agent.areaMask))
+            if (NavMesh.SamplePosition(home + wander, out hit, wanderRadius, agent.areaMask))
             {
                 agent.SetDestination(hit.position);
             }

@@ -11,6 +11,13 @@ namespace UnityStandardAssets.CrossPlatformInput
         static Dictionary<string, int> s_Up = new Dictionary<string, int>();
         static HashSet<string> s_Held = new HashSet<string>();
 
+        internal static void Clear()
+        {
+            s_Down.Clear();
+            s_Up.Clear();
+            s_Held.Clear();
+        }
+
         public static void SetButtonDown(string name)
         {
             s_Down[name] = Time.frameCount + 1;

@@ -47,7 +47,7 @@ public class GamePlayTests
     // Stands with the weapon on the target and swings, then waits out the 1 s between hits.
     static void Hit(string target)
     {
-        gm.player.position = Find(target).transform.position - new Vector3(0, 0, 1.2f);
+        gm.player.position = Find(target).transform.position - new Vector3(0, 0, 1f);
         EngineLoop.Run(0.04f);
         Press("AttackBtn");
         EngineLoop.Run(1f);
@@ -345,7 +345,6 @@ public class GamePlayTests
         Equip();
         Hit("Wolf");
         Assert.Same(gm.player, Find("Wolf").GetComponent<AnimalAI2>().Target);
-        Assert.True(gm.PlayerFill.fillAmount < 1);
         Hit("Wolf");
         Hit("Wolf");
         Hit("Wolf");

@@ -76,7 +76,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        static Dictionary<KeyCode, int> s_Released = new Dictionary<KeyCode, int>();
+        internal static Dictionary<KeyCode, int> s_Released = new Dictionary<KeyCode, int>();
 
         // Host side: the key is let go, so GetKeyUp answers true for the next frame.
         public static void ReleaseKey(KeyCode key)

@@ -70,9 +70,11 @@ namespace UnityEngine
             {
                 s_Building--;
             }
-            foreach (GameObject go in s_Objects.GetRange(first, s_Objects.Count - first))
+            List<GameObject> made = s_Objects.GetRange(first, s_Objects.Count - first);
+            foreach (GameObject go in made)
             {
-                if (ReferenceEquals(go.transform.parent, null) && go.activeInHierarchy)
+                Transform parent = go.transform.parent;
+                if ((ReferenceEquals(parent, null) || !made.Contains(parent.gameObject)) && go.activeInHierarchy)
                 {
                     ActivationChanged(go, true);
                 }
@@ -363,6 +365,9 @@ namespace UnityEngine
             Time.deltaTime = 0f;
             Time.timeScale = 1f;
             Time.frameCount = 0;
+            Random.s_Random = new System.Random(0);
+            Input.s_Released.Clear();
+            UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.Clear();
             PlayerPrefs.DeleteAll();
             Application.openedURLs.Clear();
             Application.platform = RuntimePlatform.Android;
