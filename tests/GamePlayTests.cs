@@ -45,12 +45,12 @@ public class GamePlayTests
     }
 
     // Stands with the weapon on the target and swings, then waits out the 1 s between hits.
-    static void Hit(string target)
+    static void Hit(string target, float wait = 1f)
     {
         gm.player.position = Find(target).transform.position - new Vector3(0, 0, 1f);
         EngineLoop.Run(0.04f);
         Press("AttackBtn");
-        EngineLoop.Run(1f);
+        EngineLoop.Run(wait);
     }
 
     static void Equip()
@@ -320,7 +320,9 @@ public class GamePlayTests
         Hit("Deer");
         Assert.Equal(0.75f, Find("Deer Fill").GetComponent<Image>().fillAmount);
         Assert.NotNull(GameObject.Find("Blood(Clone)"));
+        Hit("Deer", 0.2f);
         Hit("Deer");
+        Assert.Equal(0.5f, Find("Deer Fill").GetComponent<Image>().fillAmount);
         Hit("Deer");
         Hit("Deer");
         Assert.True(Find("Deer").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Death"));
