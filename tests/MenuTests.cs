@@ -9,7 +9,7 @@ using Xunit;
 public class MenuTests
 {
     // Starts the game from its main menu, as the player would.
-    public static void Open(string scene)
+    internal static void Open(string scene)
     {
         EngineLoop.Reset();
         Scenes.Register();
@@ -17,7 +17,7 @@ public class MenuTests
         EngineLoop.Run(0.1f);
     }
 
-    public static void Press(string button)
+    internal static void Press(string button)
     {
         Scenes.Find(button).GetComponent<Button>().Press();
     }
