@@ -282,7 +282,7 @@ namespace UnityEngine
         }
 
         // Instantiate: a deep copy whose references inside the copy point at the copied objects.
-        internal static T Clone<T>(T original, Transform parent) where T : Object
+        internal static T Clone<T>(T original) where T : Object
         {
             GameObject source = original is GameObject g ? g : ((Component)(Object)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();

@@ -59,11 +59,11 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return EngineLoop.Clone(original, null);
+            return EngineLoop.Clone(original);
         }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            T copy = EngineLoop.Clone(original, null);
+            T copy = EngineLoop.Clone(original);
             Transform t = copy is GameObject g ? g.transform : ((Component)(Object)copy).transform;
             t.position = position;
             t.rotation = rotation;
