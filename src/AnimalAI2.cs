@@ -27,9 +27,7 @@ public class AnimalAI2 : MonoBehaviour
         }
         else if (!agent.hasPath)
         {
-            // Wanders over the ground around home.
             Vector3 wander = Random.insideUnitSphere * wanderRadius;
-            wander.y = 0;
             NavMeshHit hit;
             if (NavMesh.SamplePosition(home + wander, out hit, wanderRadius, agent.areaMask))
             {

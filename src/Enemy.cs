@@ -201,6 +201,7 @@ public class Enemy : AI
         // if someone forces an NPC to battle mode , "switch to any animation " , break this cooutine , and continue in battle mode .
         if (currentStates == CurrentStates.Battle)
         {
+            Lost = false;
             yield break;
         }
 

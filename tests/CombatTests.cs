@@ -137,6 +137,7 @@ public class CombatTests
         Assert.Equal(AI.CurrentStates.Patrolling, enemy.currentStates);
         Assert.True(enemy.GetComponent<NavMeshAgent>().hasPath);
         Assert.True(enemy.GetComponent<NavMeshAgent>().destination.magnitude <= enemy.patrollingRadius);
+        Assert.Equal(0f, enemy.GetComponent<NavMeshAgent>().destination.y);
         Assert.Empty(EngineLoop.errors);
     }
 
@@ -194,6 +195,19 @@ public class CombatTests
         player.transform.position = new Vector3(0, 0, 80);
         EngineLoop.Step();
         Assert.Empty(enemy.visibleTargets);
+        Assert.Equal(new Vector3(0, 0, 60), enemy.GetComponent<NavMeshAgent>().destination);
+
+        // Seen far off, then fought for longer than ChasingTime: running away loses it again.
+        player.transform.position = enemy.transform.position + enemy.transform.forward * 7;
+        EngineLoop.Run(0.25f);
+        Assert.Equal(AI.CurrentStates.Chasing, enemy.currentStates);
+        player.transform.position = enemy.transform.position + enemy.transform.forward * 3;
+        EngineLoop.Run(1.5f);
+        Assert.Equal(AI.CurrentStates.Battle, enemy.currentStates);
+        player.transform.position = new Vector3(0, 0, 60);
+        EngineLoop.Run(1.5f);
+        player.transform.position = new Vector3(0, 0, 80);
+        EngineLoop.Step();
         Assert.Equal(new Vector3(0, 0, 60), enemy.GetComponent<NavMeshAgent>().destination);
     }
 

@@ -11,8 +11,8 @@ namespace UnityEngine.AI
     {
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition };
-            return true;
+            hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0, sourcePosition.z) };
+            return System.Math.Abs(sourcePosition.y) <= maxDistance;
         }
     }
 
