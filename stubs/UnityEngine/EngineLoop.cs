@@ -483,17 +483,7 @@ namespace UnityEngine
         // a trigger overlaps another collider.
         static void Triggers()
         {
-            List<Collider> live = new List<Collider>();
-            foreach (GameObject go in Objects())
-            {
-                foreach (Component c in go.m_Components)
-                {
-                    if (c is Collider col && col.Live())
-                    {
-                        live.Add(col);
-                    }
-                }
-            }
+            List<Collider> live = new List<Collider>(Physics.Colliders(-1));
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < live.Count; i++)
             {

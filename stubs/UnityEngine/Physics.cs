@@ -86,7 +86,8 @@ namespace UnityEngine
 
     public static class Physics
     {
-        static IEnumerable<Collider> Colliders(int layerMask)
+        // The switched-on colliders of shown objects on the mask's layers; -1 takes every layer.
+        internal static IEnumerable<Collider> Colliders(int layerMask)
         {
             foreach (GameObject go in EngineLoop.Objects())
             {
