@@ -247,6 +247,8 @@ public class AI : Humanoid
                             currentPointIndex = i;
                         }
                     }
+                    // The route starts at the waypoint the index now holds.
+                    CurrentPoint = Waypoints.waypoints[currentPointIndex];
                 }
                 else
                 {

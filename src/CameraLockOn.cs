@@ -31,6 +31,13 @@ public class CameraLockOn : MonoBehaviour
         StartCoroutine(FindTargetsWithDelay(RunTimePerSecond));
     }
 
+    void OnDisable()
+    {
+        // Disabling the component alone keeps coroutines running, so the scan is stopped here and
+        // OnEnable starts a fresh one.
+        StopAllCoroutines();
+    }
+
     void Start()
     {
         cam = GetComponent<FreeLookCam>();

@@ -28,6 +28,7 @@ public class Enemy : AI
     public float RayCastOffSet = 2f;  // Raycast start point
     public List<Transform> visibleTargets = new List<Transform>();
     float AttackCoolDown=2f;
+    bool CoolingDown;
 
     public override void OnEnable()
     {
@@ -76,12 +77,14 @@ public class Enemy : AI
         }
     }
     /// <summary>
-    /// CanAttack stays false until ResetAttackCoolDown restores it AttackCoolDown seconds later.
+    /// CanAttack stays false until ResetAttackCoolDown restores it AttackCoolDown seconds later, or
+    /// until OnDisable does when this enemy is switched off first.
     /// </summary>
     public override void Attack(Collider other)
     {
         base.Attack(other);
         CanAttack=false;
+        CoolingDown=true;
         StartCoroutine(ResetAttackCoolDown());
     }
 
@@ -89,6 +92,17 @@ public class Enemy : AI
     {
         yield return new WaitForSeconds(AttackCoolDown);
         CanAttack=true;
+        CoolingDown=false;
+    }
+
+    void OnDisable()
+    {
+        // Switching off or destroying this enemy stops its timer, so its cooldown ends here.
+        if (CoolingDown)
+        {
+            CanAttack=true;
+            CoolingDown=false;
+        }
     }
 
     /// <summary>

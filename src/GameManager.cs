@@ -30,6 +30,7 @@ public class GameManager : MonoBehaviour
     private int currentLevel = 0;
     private bool GameOverOnce = true;
     float AttackDelay;
+    Vector3 MeatPoint;
     public string[] Tasks;
     public string[] TaskInfo;
     public string[] BoyBaloonTask;
@@ -556,7 +557,8 @@ public class GameManager : MonoBehaviour
         anim.SetTrigger("Attack");
         if (AttackHit.instance.colInfo != null)
         {
-            if (AttackHit.instance.colInfo.tag == "Animal")
+            // A dead animal has lost its agent and takes no more hits.
+            if (AttackHit.instance.colInfo.tag == "Animal" && AttackHit.instance.colInfo.GetComponent<NavMeshAgent>())
             {
                 AttackHit.instance.colInfo.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
                 AttackHit.instance.colInfo.GetComponent<Animator>().SetBool("IsRunning", true);
@@ -588,8 +590,9 @@ public class GameManager : MonoBehaviour
                     if (currentLevel == 2)
                     {//Spawn meat
                         
-                        // Meat spawns at 2.9 seconds, before the body is destroyed at 3, from the
-                        // position held in AttackHit.instance.colInfo.
+                        // Meat spawns at 2.9 seconds, before the body is destroyed at 3, where the
+                        // animal fell; colInfo is cleared after this swing.
+                        MeatPoint = AttackHit.instance.colInfo.transform.position;
                         Invoke("MeatSpawn", 2.9f);
                     }
                     Destroy(AttackHit.instance.colInfo.gameObject, 3);
@@ -674,6 +677,6 @@ public class GameManager : MonoBehaviour
 
     void MeatSpawn()
     {
-        Instantiate(Meat, AttackHit.instance.colInfo.transform.position, Meat.transform.rotation);
+        Instantiate(Meat, MeatPoint, Meat.transform.rotation);
     }
 }

@@ -70,11 +70,13 @@ public class Humanoid : MonoBehaviour
     IEnumerator HealthBarAnimation()
     {
         // Animate Healthbar instead of regualer slider fill   .
-        while (healthBar.value != health)
+        // Floats may stall just short of health, so the bar stops close by and then snaps.
+        while (Mathf.Abs(healthBar.value - health) > 0.01f)
         {
             healthBar.value = Mathf.Lerp(healthBar.value, health, Time.deltaTime * 2f);
             yield return null;
         }
+        healthBar.value = health;
     }
 
     public virtual void Attack()

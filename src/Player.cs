@@ -46,7 +46,7 @@ public class Player : Humanoid
         GetRefferences();
         WeoaponInt();
     }
-    void FixedUpdate()
+    void Update()
     {
         if (CrossPlatformInputManager.GetButtonDown("Attack"))
         {
@@ -117,7 +117,7 @@ public class Player : Humanoid
                 m_Animator.SetBool("Shoot", false);
                 LunchArrow();
             }
-            else
+            else if (!CrossPlatformInputManager.GetButton("Fire"))
             {
                 // Passively set the camera back to deafault value once not in use .
                 Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, DefaultCameraZoom, Time.deltaTime * 2f);

@@ -22,7 +22,10 @@ public class WayPointGenerator : MonoBehaviour
         {
             // Draw waypoints as sphere with size of 2 .
             Gizmos.color = new Color(0, 1, 1, .3f);
-            Gizmos.DrawSphere(waypoints[i].transform.position, 2f);
+            if (waypoints[i])
+            {
+                Gizmos.DrawSphere(waypoints[i].transform.position, 2f);
+            }
 
             // Draw a line from one object to the next using the next index .
             if (i < waypoints.Count - 1 && waypoints[i] && waypoints[i + 1])
@@ -34,7 +37,7 @@ public class WayPointGenerator : MonoBehaviour
                     {
                         Gizmos.DrawLine(waypoints[i].position, waypoints[i + 1].position);
                     }
-                    if (i < waypoints.Count - 2)
+                    if (i < waypoints.Count - 2 && waypoints[0] && waypoints[waypoints.Count - 1])
                     {
                         Gizmos.DrawLine(waypoints[waypoints.Count - 1].position, waypoints[0].position);
                     }

@@ -126,10 +126,10 @@ public class CombatTests
             EngineLoop.Run(0.2f);
         }
         Assert.Equal(0f, agent.speed);
-        Assert.True(Vector3.Distance(enemy.transform.position, new Vector3(4, 0, 4)) <= 1.01f);
+        Assert.True(Vector3.Distance(enemy.transform.position, new Vector3(0, 0, 4)) <= 1.01f);
         EngineLoop.Run(1.5f);
         Assert.Equal(AI.CurrentStates.Patrolling, enemy.currentStates);
-        Assert.Equal(new Vector3(4, 0, 0), agent.destination);
+        Assert.Equal(new Vector3(4, 0, 4), agent.destination);
 
         Arena(new Vector3(50, 0, 50));
         enemy = MakeEnemy(Vector3.zero);
@@ -209,6 +209,15 @@ public class CombatTests
         player.transform.position = new Vector3(0, 0, 80);
         EngineLoop.Step();
         Assert.Equal(new Vector3(0, 0, 60), enemy.GetComponent<NavMeshAgent>().destination);
+
+        // An enemy switched off in its cooldown leaves the others free to attack.
+        player.transform.position = enemy.transform.position + enemy.transform.forward * 1.5f;
+        for (int i = 0; i < 400 && Enemy.CanAttack; i++)
+        {
+            EngineLoop.Step();
+        }
+        enemy.gameObject.SetActive(false);
+        Assert.True(Enemy.CanAttack);
     }
 
     [Fact]
@@ -255,9 +264,10 @@ public class CombatTests
 
         CrossPlatformInputManager.SetButtonDown("Fire");
         EngineLoop.Run(0.5f);
-        Assert.True(Camera.main.fieldOfView < 60);
         Assert.True(player.GetComponent<Animator>().GetBool("Shoot"));
         Assert.InRange(player.AimPoint.position.z, enemy.transform.position.z - 0.6f, enemy.transform.position.z - 0.4f);
+        EngineLoop.Run(2.5f);
+        Assert.InRange(Camera.main.fieldOfView, player.CameraZoom, player.CameraZoom + 1);
         player.GetComponent<Animator>().Play("ArrowAim");
         CrossPlatformInputManager.SetButtonUp("Fire");
         EngineLoop.Step();

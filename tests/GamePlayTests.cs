@@ -324,13 +324,19 @@ public class GamePlayTests
         Hit("Deer");
         Assert.Equal(0.5f, Find("Deer Fill").GetComponent<Image>().fillAmount);
         Hit("Deer");
-        Hit("Deer");
+        // The player walks off at the killing swing; the meat still drops where the deer fell.
+        Hit("Deer", 0f);
+        Vector3 fell = Find("Deer").transform.position;
+        gm.player.position = fell + new Vector3(6, 0, 0);
+        EngineLoop.Run(1f);
         Assert.True(Find("Deer").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Death"));
         Assert.Null(Find("Deer").GetComponent<NavMeshAgent>());
         EngineLoop.Run(2f);
         Assert.False(Find("Deer"));
-        Assert.NotNull(GameObject.Find("PickPoint(Clone)"));
+        Assert.Equal(fell, GameObject.Find("PickPoint(Clone)").transform.position);
 
+        gm.player.position = fell;
+        EngineLoop.Run(0.1f);
         Assert.True(gm.ActionBtn.activeSelf);
         Press("ActionBtn");
         EngineLoop.Run(2f);

@@ -113,7 +113,7 @@ namespace UnityEngine
                 else if (c is Behaviour b && b.enabled && c.m_Awoken)
                 {
                     Send(c, "OnDisable");
-                    s_Coroutines.ForEach(r => r.m_Done |= r.m_Owner == c);
+                    StopCoroutines(c);
                 }
             }
             foreach (Transform child in go.transform.m_Children.ToArray())
@@ -176,6 +176,11 @@ namespace UnityEngine
                 s_Coroutines.Add(c);
             }
             return c;
+        }
+
+        internal static void StopCoroutines(Component owner)
+        {
+            s_Coroutines.ForEach(r => r.m_Done |= r.m_Owner == owner);
         }
 
         static void Advance(Coroutine c)
@@ -343,9 +348,16 @@ namespace UnityEngine
             return go;
         }
 
-        // Drops every object of the scene, for a scene load.
+        // Drops every object of the scene, for a scene load; as in Unity, active ones get OnDisable.
         internal static void Clear()
         {
+            foreach (GameObject go in Objects())
+            {
+                if (ReferenceEquals(go.transform.m_Parent, null) && go.activeInHierarchy)
+                {
+                    ActivationChanged(go, false);
+                }
+            }
             foreach (GameObject go in Objects())
             {
                 MarkDestroyed(go);

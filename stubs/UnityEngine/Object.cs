@@ -301,6 +301,10 @@ namespace UnityEngine
         {
             return EngineLoop.StartCoroutine(this, routine);
         }
+        public void StopAllCoroutines()
+        {
+            EngineLoop.StopCoroutines(this);
+        }
         public void Invoke(string methodName, float time)
         {
             EngineLoop.Invoke(this, methodName, time);

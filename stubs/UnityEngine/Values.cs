@@ -193,6 +193,7 @@ namespace UnityEngine
         public const float Rad2Deg = (float)(180.0 / Math.PI);
         public const float Infinity = float.PositiveInfinity;
 
+        public static float Abs(float f) { return Math.Abs(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
