@@ -247,13 +247,10 @@ public class AI : Humanoid
                             currentPointIndex = i;
                         }
                     }
-                    // The route starts at the waypoint the index now holds.
-                    CurrentPoint = Waypoints.waypoints[currentPointIndex];
                 }
-                else
-                {
-                    CurrentPoint = Waypoints.waypoints[currentPointIndex];
-                }
+                // The lookup above may find nothing, so the point is always taken from the index
+                // and the route starts at the first waypoint.
+                CurrentPoint = Waypoints.waypoints[currentPointIndex];
                 // sets target to CurrentPoint only if there was no target assigned .
                 SetTarget(CurrentPoint);
 
